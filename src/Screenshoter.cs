@@ -23,7 +23,7 @@ public class Screenshoter : MonoBehaviour
         cam.targetTexture = null;
         RenderTexture.active = null;
         Destroy(rt);
-        string path = Path.Combine(Application.persistentDataPath, "Screenshot" + DateTime.Now.ToString("yyyyMMdd-HHmmss-fff") + ".png");
+        string path = Path.Combine(Application.persistentDataPath, "Screenshot" + DateTime.Now.ToString("yyyyMMdd-HHmmss-fffffff") + ".png");
         File.WriteAllBytes(path, screenShot.EncodeToPNG());
         Destroy(screenShot);
 
