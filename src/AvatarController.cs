@@ -255,6 +255,7 @@ public class AvatarController : MonoBehaviour
             SavedPrefs.SetString("OldModes", newModesString);
 
             photographersScore.Change(1);
+            SavedPrefs.SetInt("PhotographersScore", (int)photographersScore.Value);
 
             SocialController.Instance.SendScore("PhotographersScore", (long)photographersScore.Value);
         }

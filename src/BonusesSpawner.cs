@@ -72,11 +72,11 @@ public class BonusesSpawner : MonoBehaviour
 
                     float sum = 100f;
 
-                    if (samples[i] > 0.00001f)
+                    if (samples[index] > 0.00001f)
                     {
                         // Amplitude in decibels shifted by 100. For example, 0.1 gives -20 dB, so
                         // 80.
-                        sum = Mathf.Log10(samples[i]) * 20;
+                        sum = Mathf.Log10(samples[index]) * 20;
                         sum += 100f;
                     }
 

@@ -45,6 +45,26 @@ public class RuleTests : SceneTest
     }
 
     [Fact]
+    public void ThePhotographersScoreSurvivesARestart()
+    {
+        Start(Music("Song", 0.001f, 0.001f));
+        Do("click Share", "wait 2");
+        Restart(Music("Song", 0.001f, 0.001f));
+        Do("click Next", "click Share", "wait 2");
+        Assert.Contains("Social: score 2 on PhotographersScore", output.ToString());
+    }
+
+    [Fact]
+    public void EachSpawnerListensToItsOwnBand()
+    {
+        PlayerPrefs.SetInt("needTutorial", 0);
+        Start(Music("Song", 0.001f, 0.5f));
+        Do("click Start", "wait 5");
+        Assert.NotEmpty(Engine.Active<Bonus>());
+        Assert.All(Engine.Active<Bonus>(), bonus => Assert.Equal(3f, bonus.transform.position.x));
+    }
+
+    [Fact]
     public void SpawnMapsPowerToTheBonusKindAndClamps()
     {
         Start(Music("Song", 0.001f, 0.001f));
