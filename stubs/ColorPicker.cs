@@ -1,4 +1,4 @@
-// Stand-in for the uCPf colour-picker widget: it holds the shown colour and raises OnChange with the one the user picks.
+// Stand-in for the uCPf colour-picker widget: it shows a colour and raises OnChange with the one the user picks.
 using UnityEngine;
 using UnityEngine.Events;
 
@@ -8,11 +8,8 @@ namespace uCPf
     {
         public UnityEvent<Color> OnChange = new UnityEvent<Color>();
 
-        public Color color;
-
         public void Show(Color shown)
         {
-            color = shown;
         }
 
         /// <summary>
@@ -22,7 +19,6 @@ namespace uCPf
         {
             if (gameObject.activeInHierarchy)
             {
-                color = picked;
                 OnChange.Invoke(picked);
             }
         }
