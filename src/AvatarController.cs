@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Text;
@@ -144,6 +145,11 @@ public class AvatarController : MonoBehaviour
             foreach (var part in x["parts"].Children)
             {
                 Part currentLayer = layersDictionary.FirstOrDefault(lpart => lpart.Title.Equals((string)part["title"]));
+                if (currentLayer.Entry == null)
+                {
+                    continue;
+                }
+
                 Debug.Log(part["title"]);
 
                 currentLayer.Entry.SelectPart(part["part"].AsInt);
@@ -163,7 +169,7 @@ public class AvatarController : MonoBehaviour
 
     private string ColorToArray(Color c)
     {
-        return "[" + c.r + ", " + c.g + ", " + c.b + ", " + c.a + "]";
+        return "[" + c.r.ToString(CultureInfo.InvariantCulture) + ", " + c.g.ToString(CultureInfo.InvariantCulture) + ", " + c.b.ToString(CultureInfo.InvariantCulture) + ", " + c.a.ToString(CultureInfo.InvariantCulture) + "]";
     }
 
     public string PrintArray(int[] array)
@@ -245,6 +251,8 @@ public class AvatarController : MonoBehaviour
                 {
                     newModesString += s + "|";
                 }
+
+                newModesString += newMode + "|";
             }
             else
             {

@@ -147,8 +147,8 @@ public class BackgroundController : IPart
             background.sprite = parts[currentPart];
         }
 
-        // The achievement is keyed by the requested id, before wrapping.
-        SocialController.Instance.AddEnumerateAchievement("Tourist", id.ToString(), parts.Length);
+        // The achievement is keyed by the shown background, after wrapping.
+        SocialController.Instance.AddEnumerateAchievement("Tourist", currentPart.ToString(), parts.Length);
 
         // Reapplies the colour so the buttons and sprite stay tinted after a switch.
         UpdateColor(currentColor);

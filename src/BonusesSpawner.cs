@@ -70,7 +70,7 @@ public class BonusesSpawner : MonoBehaviour
                 {
                     int index = i * (sampleDataLength / spawners.Length);
 
-                    float sum = 100f;
+                    float sum = 0f;
 
                     if (samples[index] > 0.00001f)
                     {

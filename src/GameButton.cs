@@ -112,7 +112,7 @@ public class GameButton : MonoBehaviour, IPointerDownHandler, IPointerUpHandler,
 	{
 		// Pointer events drive input only on mobile; on desktop Update polls the mouse instead, so
 		// both paths never fire for one press.
-		if (mobile)
+		if (mobile && !touch)
 			OnTouchDown();
 	}
 

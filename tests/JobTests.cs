@@ -1,5 +1,6 @@
 using System;
 using System.Buffers.Binary;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -34,11 +35,18 @@ public class JobTests : SceneTest
     {
         AudioClip[] levels = { Music("One", 0.001f, 0.001f), Music("Two", 0.001f, 0.001f) };
         Start(levels);
-        Do("click Two", "click Next", "save Mine", "click One", "click Next", "load Mine");
+        Do("click Two", "click Next", "click Color", "pick 0.5 0.25 1 1", "click Close");
+        var decimalComma = (CultureInfo)CultureInfo.InvariantCulture.Clone();
+        decimalComma.NumberFormat.NumberDecimalSeparator = ",";
+        CultureInfo.CurrentCulture = decimalComma;
+        Do("save Mine");
+        CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
+        Do("click One", "click Next", "click Color", "pick 1 1 1 1", "click Close", "load Mine");
         Assert.Contains("Toast: Avatar saved", output.ToString());
         byte[] preview = File.ReadAllBytes(Path.Combine(folder, "Mine.avatarPreview"));
         Assert.Equal(192, BinaryPrimitives.ReadInt32BigEndian(preview.AsSpan(16)));
         Assert.Contains("Score: text \"♫ Two ♫", Look());
+        Assert.Contains("sprite Forest RGBA(0.5, 0.25, 1, 1)", Look());
 
         Restart(levels);
         string look = Look();
@@ -106,8 +114,11 @@ public class JobTests : SceneTest
 
         Application.platform = RuntimePlatform.Android;
         Restart(Music("Song", 0.001f, 0.001f));
-        Do("click Start", "down ZoneLeft");
+        Do("click Start", "wait 4");
+        GameObject.Find("GameController").GetComponent<GameController>().AddScore(10.5f);
+        Do("down ZoneLeft");
         Assert.True(Pressed("ZoneLeft"));
+        Assert.Equal("10♪", GameObject.Find("Score").GetComponent<Text>().text);
         Do("up ZoneLeft");
         Assert.False(Pressed("ZoneLeft"));
     }

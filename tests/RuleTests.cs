@@ -58,7 +58,7 @@ public class RuleTests : SceneTest
     public void EachSpawnerListensToItsOwnBand()
     {
         PlayerPrefs.SetInt("needTutorial", 0);
-        Start(Music("Song", 0.001f, 0.5f));
+        Start(Music("Song", 0f, 0.5f));
         Do("click Start", "wait 5");
         Assert.NotEmpty(Engine.Active<Bonus>());
         Assert.All(Engine.Active<Bonus>(), bonus => Assert.Equal(3f, bonus.transform.position.x));
