@@ -28,7 +28,7 @@ public class AvatarController : MonoBehaviour
     }
 
     private SavedValue photographersScore = new SavedValue(0f);
-    private HashSet<string> seansModes;
+    private HashSet<string> sessionModes;
 
     public Part[] layersDictionary;
 
@@ -43,7 +43,7 @@ public class AvatarController : MonoBehaviour
         // If no "autoSave" file exists, LoadAvatar does nothing and the layers keep their scene
         // defaults.
         LoadAvatar("autoSave");
-        seansModes = new HashSet<string>();
+        sessionModes = new HashSet<string>();
 
         photographersScore.Set(SavedPrefs.GetInt("PhotographersScore", 0));
     }
@@ -67,7 +67,6 @@ public class AvatarController : MonoBehaviour
         avatarText.Append("\"parts\" : [");
 
         bool first = true;
-        Dictionary<string, Color> dictionary = new Dictionary<string, Color>();
         foreach (var part in layersDictionary)
         {
             if (first)
@@ -137,12 +136,10 @@ public class AvatarController : MonoBehaviour
                 }
             }
 
-            string result = loadString.ToString();
-
-            var x = JSON.Parse(result);
+            var avatar = JSON.Parse(loadString.ToString());
 
             // Parts are matched by title, so their order in the file does not matter.
-            foreach (var part in x["parts"].Children)
+            foreach (var part in avatar["parts"].Children)
             {
                 Part currentLayer = layersDictionary.FirstOrDefault(lpart => lpart.Title.Equals((string)part["title"]));
                 if (currentLayer.Entry == null)
@@ -174,7 +171,7 @@ public class AvatarController : MonoBehaviour
 
     public string PrintArray(int[] array)
     {
-        string mas = string.Empty;
+        string text = string.Empty;
 
         bool first = true;
 
@@ -186,13 +183,13 @@ public class AvatarController : MonoBehaviour
             }
             else
             {
-                mas += ", ";
+                text += ", ";
             }
 
-            mas += a;
+            text += a;
         }
 
-        return mas;
+        return text;
     }
 
     public void RequestPhoto()
@@ -239,9 +236,9 @@ public class AvatarController : MonoBehaviour
             }
         }
 
-        if (!oldModes.Contains(newMode) && !seansModes.Contains(newMode))
+        if (!oldModes.Contains(newMode) && !sessionModes.Contains(newMode))
         {
-            seansModes.Add(newMode);
+            sessionModes.Add(newMode);
 
             string newModesString = string.Empty;
             if (oldModes.Count > 100)
