@@ -64,7 +64,6 @@ public class BonusesSpawner : MonoBehaviour
             if (time > 0.1f)
             {
                 auidoSource.GetSpectrumData(samples, 0, FFTWindow.Blackman);
-                float curSum = 0;
 
                 for (int i = 0; i < spawners.Length; i++)
                 {
@@ -148,39 +147,39 @@ public class BonusesSpawner : MonoBehaviour
             bonuses = new LinkedList<Bonus>();
             for (int i = 0; i < size; i++)
             {
-                Bonus newBolts = CreateBonus();
-                bonuses.AddLast(newBolts);
+                Bonus newBonus = CreateBonus();
+                bonuses.AddLast(newBonus);
             }
         }
 
         public Bonus Get()
         {
-            Bonus bolt;
+            Bonus bonus;
             if (bonuses.Count > 0)
             {
-                bolt = bonuses.First.Value;
+                bonus = bonuses.First.Value;
                 bonuses.RemoveFirst();
             }
             else
             {
                 // An empty pool grows instead of failing.
-                bolt = CreateBonus();
+                bonus = CreateBonus();
             }
 
-            bolt.gameObject.SetActive(true);
+            bonus.gameObject.SetActive(true);
 
-            return bolt;
+            return bonus;
         }
 
         public Bonus CreateBonus()
         {
-            Bonus newBolt = Instantiate(template, bonusesSpawner.transform, false);
+            Bonus newBonus = Instantiate(template, bonusesSpawner.transform, false);
 
-            newBolt.Init(this);
+            newBonus.Init(this);
             // Subscribed once at creation, so reused instances never add duplicate handlers.
-            newBolt.OnEnd += bonusesSpawner.BonysDestroed;
-            newBolt.gameObject.SetActive(false);
-            return newBolt;
+            newBonus.OnEnd += bonusesSpawner.BonysDestroed;
+            newBonus.gameObject.SetActive(false);
+            return newBonus;
         }
 
         public void PutBack(Bonus bonus)
