@@ -57,8 +57,7 @@ public class GameController : MonoBehaviour
 
     void Start()
     {
-        var social = SocialController.Instance;
-        social.UpdateAchievements();
+        SocialController.Instance.UpdateAchievements();
         danceCount.Set(SavedPrefs.GetInt("DancesCount", 0));
         globalScore.Set(SavedPrefs.GetFloat("GlobalScore", 0));
         danceTime.Set(SavedPrefs.GetFloat("DanceTime", 0));
@@ -94,8 +93,7 @@ public class GameController : MonoBehaviour
     {
         if (gameStarted)
         {
-            string scoreString = ((int) score.Value) + "♪";
-            scoreText.text = scoreString;
+            scoreText.text = ((int) score.Value) + "♪";
         }
     }
 
@@ -144,8 +142,7 @@ public class GameController : MonoBehaviour
     private void StartGame()
     {
         // The tutorial is on until a session finishes with a score above 50.
-        int tutorialInt = PlayerPrefs.GetInt("needTutorial", 1);
-        bool tutorialEnabled = tutorialInt == 0 ? false : true;
+        bool tutorialEnabled = PlayerPrefs.GetInt("needTutorial", 1) != 0;
         if (tutorialEnabled)
         {
             tutorial.enabled = true;
@@ -202,7 +199,7 @@ public class GameController : MonoBehaviour
                     PlayerPrefs.SetInt("needTutorial", 0);
                 }		
                 gameFinished = true;
-                SocialController.Instance.AddEnumerateAchievement("Meloman", currentLevel.ToString(), levels.Count());
+                SocialController.Instance.AddEnumerateAchievement("Meloman", currentLevel, levels.Count());
                 // The "NewRecord" achievement needs a previous record above zero, so the first
                 // score on a level sets the record without unlocking it.
                 if (score.Value > maxLocal)
